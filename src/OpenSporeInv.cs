@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Opens the spore menu and uses the same grid layout as OpenMenu.
+/// </summary>
+public class OpenSporeInv : MonoBehaviour
+{
+	public GameObject world;
+	MainControl controller;
+	public GameObject scroll;
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+		controller = world.GetComponent<MainControl>();
+    }
+
+    public void OnMouseDown()
+	{
+		// Cannot open while a spore is held, but it can open over another menu.
+		if (!controller.state.Equals("item")) {
+			controller.gameObject.GetComponents<AudioSource> () [2].Play ();
+			GameObject scrol = GameObject.Instantiate (scroll);
+			controller.state = "sporeMenu";
+			int pos = 0;
+			Vector2 position = new Vector2 (-0.264f, 0.203f);
+			float buffer = 0.15f;
+			foreach (GameObject item in MainControl.sporeInv.Values) {
+				if (item == null) {
+					continue;
+				}
+
+				// Every fifth item moves x back by twice the buffer and y up by one buffer, for
+				// example from x = 0.336 to 0.036.
+				if (pos % 5 == 4) {
+					item.transform.position = position;
+					position.x -= buffer * 2;
+					position.y += buffer;
+				} else {
+					item.transform.position = position;
+					position.x += buffer;
+				}
+				activateSpores (item);
+				pos++;
+			}
+		}
+	}
+
+	public void activateSpores(GameObject spore)
+	{
+		spore.GetComponent<Renderer>().enabled = true;
+		spore.GetComponent<BoxCollider2D>().enabled = true;
+	}
+}
