@@ -45,7 +45,7 @@ public class ActivateEffect : MonoBehaviour
 		this.gameObject.GetComponent<Shroom>().qty--;
 		if (this.gameObject.GetComponent<Shroom>().qty <= 0)
 		{
-			MainControl.inventory.Remove(this.gameObject.name);
+			MainControl.inventory.Remove(this.gameObject.name.Replace("(Clone)", ""));
 			// The key goes before the object is destroyed so the inventory never keeps an entry
 			// for a used-up stack.
 			Destroy(this.gameObject);
