@@ -120,7 +120,8 @@ public class LevelTests : Play
 		Enter("Level-1");
 		player = Hero;
 		player.hearts = 1;
-		StepUntil(() => player == null);
+		StepUntil(() => player.hearts < 1);
+		Assert.True(player == null);
 		Do("step");
 		Assert.Equal("Level-1", Scene);
 		Assert.Equal(6, Hero.hearts);
