@@ -11,8 +11,7 @@ public class GardenTests : Play
 	public void NewRunGivesTheStartingSporesOnlyOnce()
 	{
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { "WhiteSpore", "NightSpore", "SixteenSpore" }.Select(k => Get<Spore>(k + "(Clone)").qty));
-		MainControl.sporeCounts["WaveSpore"] = 2;
-		Enter("plant");
+		Restock("WaveSpore", 2);
 		Assert.Equal(new[] { 1, 1, 1, 2 }, MainControl.sporeCounts.Values);
 		Assert.Single(All("WaveSpore(Clone)"));
 		Assert.Equal(2, Get<Spore>("WaveSpore(Clone)").qty);
@@ -51,8 +50,7 @@ public class GardenTests : Play
 	[Fact]
 	public void PlantingSpendsOneSporeAndOnlyOnePlantGrows()
 	{
-		MainControl.sporeCounts["NightSpore"] = 2;
-		Enter("plant");
+		Restock("NightSpore", 2);
 		PlantSpore("Night");
 		Assert.Single(All("NightPlant(Clone)"));
 		Assert.Equal(1, Get<Spore>("NightSpore(Clone)").qty);
@@ -82,8 +80,7 @@ public class GardenTests : Play
 	[Fact]
 	public void RipePlantIsHarvestedIntoOneStackPerKind()
 	{
-		MainControl.sporeCounts["WhiteSpore"] = 2;
-		Enter("plant");
+		Restock("WhiteSpore", 2);
 		PlantSpore("White");
 		Do("step 10", "click WhitePlant(Clone)");
 		Assert.Single(All("WhitePlant(Clone)"));
@@ -141,8 +138,7 @@ public class GardenTests : Play
 	[Fact]
 	public void UsedUpMushroomStackStartsAgainAtOne()
 	{
-		MainControl.sporeCounts["SixteenSpore"] = 2;
-		Enter("plant");
+		Restock("SixteenSpore", 2);
 		Harvest("Sixteen");
 		Do("click ShroomButton", "click SixteenShroom(Clone)", "click CloseButton");
 		Assert.Contains("sound: World 4", log.ToString());
@@ -153,8 +149,7 @@ public class GardenTests : Play
 	[Fact]
 	public void ToLevelSavesTheCountsAndGoesToLevelOneThenTwo()
 	{
-		MainControl.sporeCounts["NightSpore"] = 2;
-		Enter("plant");
+		Restock("NightSpore", 2);
 		Harvest("Night");
 		Do("click LevelButton");
 		Assert.Equal("Level-1", Scene);

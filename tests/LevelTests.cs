@@ -64,8 +64,7 @@ public class LevelTests : Play
 	[Fact]
 	public void WaveShroomMakesHeldFireWeaveInMagenta()
 	{
-		MainControl.sporeCounts["WaveSpore"] = 1;
-		Enter("plant");
+		Restock("WaveSpore", 1);
 		Harvest("Wave");
 		Do("click ShroomButton", "click WaveShroom(Clone)");
 		Assert.True(MainControl.waveMode);

@@ -41,6 +41,13 @@ public abstract class Play
 		Do("step 2");
 	}
 
+	// Starts the garden again with this many of a spore.
+	protected static void Restock(string spore, int count)
+	{
+		MainControl.sporeCounts[spore] = count;
+		Enter("plant");
+	}
+
 	protected static void StepUntil(Func<bool> done)
 	{
 		for (int i = 0; i < 500 && !done(); i++)
