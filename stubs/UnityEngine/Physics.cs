@@ -102,8 +102,10 @@ namespace UnityEngine
 			foreach (var body in Engine.live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
 			{
 				body.velocity.y -= 9.81f * Time.deltaTime;
-				Move(body, 0, now);
-				Move(body, 1, now);
+				var box = body.GetComponent<Collider2D>();
+				var solid = box != null && box.enabled && !box.isTrigger ? Boxes().Where(o => o != box && !o.isTrigger).ToList() : new List<Collider2D>();
+				Move(body, box, solid, 0, now);
+				Move(body, box, solid, 1, now);
 			}
 			var boxes = Boxes().ToList();
 			for (int i = 0; i < boxes.Count; i++)
@@ -134,9 +136,8 @@ namespace UnityEngine
 
 		// A move along one axis that would run into a solid box stops at its side and loses that
 		// speed; a body that lands loses its sideways speed too.
-		static void Move(Rigidbody2D body, int axis, HashSet<(Collider2D, Collider2D)> stopped)
+		static void Move(Rigidbody2D body, Collider2D box, List<Collider2D> solid, int axis, HashSet<(Collider2D, Collider2D)> stopped)
 		{
-			var box = body.GetComponent<Collider2D>();
 			Vector3 from = body.transform.position, to = from;
 			float v = axis == 0 ? body.velocity.x : body.velocity.y;
 			if (axis == 0)
@@ -147,7 +148,7 @@ namespace UnityEngine
 			{
 				to.y += v * Time.deltaTime;
 			}
-			foreach (var other in Boxes().Where(o => box != null && box.enabled && !box.isTrigger && o != box && !o.isTrigger))
+			foreach (var other in solid)
 			{
 				if (box.Overlaps(other, to) && !box.Overlaps(other, from))
 				{
