@@ -12,7 +12,8 @@ public class EndingItem : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		// Checked on every physics step, and the scene load ends the level right away.
+		// Checked on every physics step. The scene loads only at the end of the frame, so the item
+		// turns itself off to give the reward once.
 		if (Vector3.Distance(player.transform.position, this.transform.position) < 0.5f)
 		{
 			if (MainControl.sporeCounts.ContainsKey("WaveSpore"))
@@ -26,6 +27,7 @@ public class EndingItem : MonoBehaviour
 			victory.enabled = true;
 			victory.GetComponent<BoxCollider2D>().enabled = true;
 			SceneManager.LoadScene("plant");
+			enabled = false;
 		}
 	}
 }

@@ -108,8 +108,9 @@ public class MainControl : MonoBehaviour
 		activeItem.GetComponent<Spore>().qty--;
 
 		if(activeItem.GetComponent<Spore>().qty <= 0){
-			// A spent stack is destroyed, but its sporeInv entry stays and turns null, which the
-			// menus skip.
+			// A spent stack is destroyed and its count dropped, so the next load does not bring it
+			// back; its sporeInv entry stays and turns null, which the menus skip.
+			sporeCounts.Remove(activeItem.name.Replace("(Clone)", ""));
 			Destroy(activeItem);
 		}else{
 			Debug.Log("Spore not depleted click");

@@ -37,11 +37,11 @@ public class OpenMenu : MonoBehaviour
 				
 				// The position moves right by the buffer after each item, and a row is meant to
 				// wrap every fifth item. From x = -0.264, the fifth item is at x = 0.336, then x
-				// drops by 0.3 and y rises by 0.15.
+				// goes back to -0.264 and y rises by 0.15.
 				if (pos % 5 == 4)
                 {
                     item.transform.position = position;
-                    position.x -= buffer*2;
+                    position.x -= buffer*4;
                     position.y += buffer;
                 }else{
                     item.transform.position = position;

@@ -18,8 +18,8 @@ public class OpenSporeInv : MonoBehaviour
 
     public void OnMouseDown()
 	{
-		// Cannot open while a spore is held, but it can open over another menu.
-		if (!controller.state.Equals("item")) {
+		// Opens only from the normal state, so it is not stacked over a held spore or another menu.
+		if (controller.state.Equals("normal")) {
 			controller.gameObject.GetComponents<AudioSource> () [2].Play ();
 			GameObject scrol = GameObject.Instantiate (scroll);
 			controller.state = "sporeMenu";
@@ -31,11 +31,11 @@ public class OpenSporeInv : MonoBehaviour
 					continue;
 				}
 
-				// Every fifth item moves x back by twice the buffer and y up by one buffer, for
-				// example from x = 0.336 to 0.036.
+				// Every fifth item moves x back to the row start and y up by one buffer, for
+				// example from x = 0.336 to -0.264.
 				if (pos % 5 == 4) {
 					item.transform.position = position;
-					position.x -= buffer * 2;
+					position.x -= buffer * 4;
 					position.y += buffer;
 				} else {
 					item.transform.position = position;

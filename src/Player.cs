@@ -17,6 +17,8 @@ public class Player : MonoBehaviour
 	float nextShot;
 	Camera cameraData;
 	bool hasShot = false;
+	bool shotClicked = false;
+	bool skinClicked = false;
 	Animator acontroller;
 	SpriteRenderer visualData;
 	public int hearts;
@@ -77,6 +79,16 @@ public class Player : MonoBehaviour
 
 	void Update()
 	{
+		// A press shows for one frame only, and a frame may run no physics step or several, so it
+		// is kept here until the next step takes it.
+		if (Input.GetMouseButtonDown(0))
+		{
+			shotClicked = true;
+		}
+		if (Input.GetMouseButtonDown(2))
+		{
+			skinClicked = true;
+		}
 		// While the player cannot be hurt, the alpha switches every frame between 0.3 and 1 to
 		// make the sprite blink.
 		if (nextPain > Time.fixedTime)
@@ -100,7 +112,8 @@ public class Player : MonoBehaviour
 	void FixedUpdate()
 	{
         // A middle click moves on to the next skin and wraps back after the last one.
-        if(Input.GetMouseButtonDown(2)){
+        if(skinClicked){
+			skinClicked = false;
 			skin++;
 			if(skin >= skins.Length)
 			{
@@ -146,8 +159,9 @@ public class Player : MonoBehaviour
 
 		// A normal click fires once per press. In waveMode, holding the button fires every 0.05 s,
 		// and hasShot stays false so shots keep coming.
-		if (Input.GetMouseButtonDown(0) || (MainControl.waveMode && Input.GetMouseButton(0) && Time.time > nextShot))
+		if (shotClicked || (MainControl.waveMode && Input.GetMouseButton(0) && Time.time > nextShot))
 		{
+			shotClicked = false;
 			if (!hasShot){
 				GameObject cBullet = Instantiate(bullet);
 				cBullet.transform.position = transform.position;

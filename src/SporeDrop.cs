@@ -10,7 +10,8 @@ public class SporeDrop : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		// Checked on every physics step, like the ending item.
+		// Checked on every physics step, like the ending item, and turned off like it until the
+		// drop goes at the end of the frame.
 		if (Vector3.Distance(player.transform.position, this.transform.position) < 0.5f)
 		{
 			if (MainControl.sporeCounts.ContainsKey(label))
@@ -22,6 +23,7 @@ public class SporeDrop : MonoBehaviour
 					MainControl.sporeCounts[label]=1;
 				}
 			Destroy(gameObject);
+			enabled = false;
 		}
 	}
 }

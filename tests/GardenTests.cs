@@ -60,6 +60,10 @@ public class GardenTests : Play
 		Do("step 100", "click NightPlant(Clone)", "click Patch");
 		Assert.Single(All("WhitePlant(Clone)"));
 		Assert.True(MainControl.sporeInv["WhiteSpore"] == null);
+		// The spent stack does not come back after a trip to the level.
+		Do("click LevelButton");
+		Enter("plant");
+		Assert.Empty(All("WhiteSpore(Clone)"));
 	}
 
 	[Fact]

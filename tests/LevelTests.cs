@@ -59,6 +59,11 @@ public class LevelTests : Play
 		Assert.Empty(All("Bullet(Clone)"));
 		Do("mouse 2 -2", "press Mouse0", "step 5");
 		Assert.Empty(All("Bullet(Clone)"));
+		// A click in a frame that runs no physics step fires on the next step.
+		Do("mouse 3 3", "hold Mouse0");
+		Engine.Frame(0);
+		Do("release Mouse0", "step");
+		Assert.Single(All("Bullet(Clone)"));
 	}
 
 	[Fact]
@@ -82,7 +87,7 @@ public class LevelTests : Play
 		var tints = new List<string>();
 		for (int i = 0; i < 4; i++)
 		{
-			Do("press Mouse2");
+			Do("press Mouse2", "step");
 			tints.Add($"{art.color.r}{art.color.g}{art.color.b}");
 		}
 		Assert.Equal(new[] { "011", "101", "110", "111" }, tints);

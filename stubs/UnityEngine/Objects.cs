@@ -133,6 +133,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Component
 	{
+		public bool enabled { get; set; } = true;
 	}
 
 	public class Transform : Component
@@ -174,21 +175,25 @@ namespace UnityEngine
 		}
 	}
 
-	// The engine's frame: one fixed step of Time.deltaTime seconds.
+	// The engine's frame: one fixed step of Time.deltaTime seconds, or as many as the caller asks, as
+	// the engine runs none or several when the frame rate differs from the step rate.
 	public static class Engine
 	{
 		public static List<GameObject> live = new List<GameObject>();
 		internal static List<(GameObject obj, float due)> destroys = new List<(GameObject, float)>();
 
-		public static void Frame()
+		public static void Frame(int fixedSteps = 1)
 		{
 			List<MonoBehaviour> fresh;
 			while ((fresh = live.SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(b => !b.started).ToList()).Count > 0)
 			{
 				fresh.ForEach(Begin);
 			}
-			Broadcast("FixedUpdate");
-			Physics2D.Step();
+			for (int i = 0; i < fixedSteps; i++)
+			{
+				Broadcast("FixedUpdate");
+				Physics2D.Step();
+			}
 			if (Input.down.Contains("Mouse0"))
 			{
 				var hit = live.LastOrDefault(o => o.GetComponent<Collider2D>() is Collider2D c && c.enabled && Collider2D.Within(Input.mousePosition, o.transform.position, c.size.x, c.size.y));
@@ -210,10 +215,11 @@ namespace UnityEngine
 				SceneManagement.SceneManager.Load();
 			}
 			Input.down.Clear();
-			Time.fixedTime += Time.deltaTime;
+			Time.fixedTime += Time.deltaTime * fixedSteps;
 		}
 
-		static void Broadcast(string message) => live.ToList().ForEach(o => Send(o, message));
+		// A turned off script gets no FixedUpdate or Update.
+		static void Broadcast(string message) => live.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList().ForEach(b => { Begin(b); if (b.enabled) Call(b, message); });
 
 		// Messages are found by name, public or not; Start comes before any other message.
 		internal static void Send(GameObject o, string message, params object[] args)
