@@ -103,7 +103,7 @@ public class MainControl : MonoBehaviour
 		GetComponents<AudioSource>()[0].Play();
 		activePlant = activeItem.GetComponent<Spore>().assPlant;
 
-		GameObject test = Instantiate(activePlant);
+		Instantiate(activePlant);
 
 		activeItem.GetComponent<Spore>().qty--;
 

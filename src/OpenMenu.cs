@@ -23,7 +23,7 @@ public class OpenMenu : MonoBehaviour
 		if(controller.state.Equals("normal"))
 		{
 			controller.gameObject.GetComponents<AudioSource>()[2].Play();
-			GameObject scrol = GameObject.Instantiate(scroll);
+			GameObject.Instantiate(scroll);
 			controller.state = "shroomMenu";
 			int pos = 0;
 			Vector2 position = new Vector2 (-0.264f, 0.203f);

@@ -21,7 +21,7 @@ public class OpenSporeInv : MonoBehaviour
 		// Opens only from the normal state, so it is not stacked over a held spore or another menu.
 		if (controller.state.Equals("normal")) {
 			controller.gameObject.GetComponents<AudioSource> () [2].Play ();
-			GameObject scrol = GameObject.Instantiate (scroll);
+			GameObject.Instantiate (scroll);
 			controller.state = "sporeMenu";
 			int pos = 0;
 			Vector2 position = new Vector2 (-0.264f, 0.203f);
