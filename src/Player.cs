@@ -19,7 +19,7 @@ public class Player : MonoBehaviour
 	bool hasShot = false;
 	bool shotClicked = false;
 	bool skinClicked = false;
-	Animator acontroller;
+	Animator animator;
 	SpriteRenderer visualData;
 	public int hearts;
 	public Image heart1;
@@ -42,7 +42,7 @@ public class Player : MonoBehaviour
 	{
 		rb = GetComponent<Rigidbody2D>();
 		cameraData = myCamera.GetComponent<Camera>();
-		acontroller = visual.GetComponent<Animator>();
+		animator = visual.GetComponent<Animator>();
 		visualData = visual.GetComponent<SpriteRenderer>();
 		// There are 6 half hearts, 2 for each of the three heart images.
 		hearts = 6;
@@ -137,10 +137,10 @@ public class Player : MonoBehaviour
 		// The speed is 4 units per second, taken from raw input and the frame time.
 		float move = Input.GetAxisRaw("Horizontal")*Time.deltaTime*4.0f;
 
-		acontroller.SetBool("isFalling", !isGrounded);
+		animator.SetBool("isFalling", !isGrounded);
 
 		if (move == 0){
-			acontroller.SetBool("isWalking", false);
+			animator.SetBool("isWalking", false);
 		}else{
 			if (move < 0){
 				visualData.flipX = true;
@@ -148,7 +148,7 @@ public class Player : MonoBehaviour
 				visualData.flipX = false;
 			}
 
-			acontroller.SetBool("isWalking", true);
+			animator.SetBool("isWalking", true);
 		}
 
 		transform.Translate(move, 0, 0);

@@ -44,9 +44,9 @@ public class basicEnemy : MonoBehaviour
 			HP--;
 			if(HP <= 0)
 			{
-				GameObject texty = GameObject.Instantiate(sporeDrop);
-				texty.GetComponent<SporeDrop>().player = player;
-				texty.transform.position = this.transform.position;
+				GameObject drop = GameObject.Instantiate(sporeDrop);
+				drop.GetComponent<SporeDrop>().player = player;
+				drop.transform.position = this.transform.position;
 				Destroy(gameObject);
 			}
 		}
