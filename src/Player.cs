@@ -49,7 +49,7 @@ public class Player : MonoBehaviour
 		nextPain = Time.fixedTime;
 
 		skins = new float[4][];
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < skins.Length; i++)
 		{
 			skins[i] = new float[3];
 		}
@@ -178,10 +178,9 @@ public class Player : MonoBehaviour
 		}else{
 			hasShot = false;
 		}
-		string[] tags = { "Moving" };
 		// Standing on something in the Moving layer makes the player its child so the player rides
 		// with it.
-		RaycastHit2D myRay = Physics2D.Raycast(transform.position, Vector2.down, 0.7f, LayerMask.GetMask(tags));
+		RaycastHit2D myRay = Physics2D.Raycast(transform.position, Vector2.down, 0.7f, LayerMask.GetMask("Moving"));
 
 		if(myRay.collider != null){
 			Debug.Log("Moving platform detected");

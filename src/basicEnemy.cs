@@ -23,10 +23,10 @@ public class basicEnemy : MonoBehaviour
 
     void FixedUpdate()
     {
-		transform.Translate(new Vector3(flipped. Equals(false) ? .01f : -0.01f, 0f, 0f));
+		transform.Translate(new Vector3(!flipped ? .01f : -0.01f, 0f, 0f));
 
 		// No ground within 0.5 below means a ledge, so the enemy turns around.
-		if(Physics2D.Raycast(transform.position, Vector2.down, 0.5f, LayerMask.GetMask(new string[]{"Ground"})).collider == null)
+		if(Physics2D.Raycast(transform.position, Vector2.down, 0.5f, LayerMask.GetMask("Ground")).collider == null)
 		{
 			flipped = !flipped;
 			visual.flipX = flipped;
